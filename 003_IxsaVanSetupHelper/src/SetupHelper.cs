@@ -98,7 +98,7 @@ namespace IxsaVan.SetupHelper
 				}
 
 				//IEのメニュー拡張をレジストリに手動登録
-				RegistryKey rkIxsaVan = Registry.CurrentUser.CreateSubKey("Software\\Microsoft\\Internet Explorer\\MenuExt\\Laplace検索\\");
+				RegistryKey rkIxsaVan = Registry.CurrentUser.CreateSubKey("Software\\Microsoft\\Internet Explorer\\MenuExt\\Dalrotro検索\\");
 				// The unnamed default value holds the page that the browser opens from the menu
 				// entry.
 				rkIxsaVan.SetValue("", lszExecDirectory + "IERCS\\RCSearch.htm");

@@ -90,7 +90,7 @@ namespace IxsaVan.Sleipnir
       // exist.
       iniFilePath = config["sleipnirSearchIniFilePath"];
 
-      addItemByFileDialog.InitialDirectory = Environment.GetFolderPath( System.Environment.SpecialFolder.LocalApplicationData ) + "\\IxsaVan\\FormFiles";
+      addItemByFileDialog.InitialDirectory = Environment.GetFolderPath( System.Environment.SpecialFolder.ApplicationData ) + "\\IxsaVan\\FormFiles";
 
 		}
 
