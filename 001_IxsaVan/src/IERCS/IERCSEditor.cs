@@ -794,11 +794,12 @@ namespace IxsaVan.IERCS
         }
 
         /// <summary>
-        /// Application.Exit skips the Closing save in this framework version, so this exits without
-        /// writing the file, matching the menu text.
+        /// The Closing handler is taken off first, so this exits without writing the file, matching
+        /// the menu text.
         /// </summary>
         private void exitItem_Click(object sender, System.EventArgs e)
         {
+            this.Closing -= new System.ComponentModel.CancelEventHandler(this.IERCSEditor_Closing);
             Application.Exit();
         }
 

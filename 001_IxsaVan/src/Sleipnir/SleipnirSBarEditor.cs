@@ -728,8 +728,9 @@ namespace IxsaVan.Sleipnir
     #region 強制終了
     private void exitItem_Click( object sender, System.EventArgs e )
     {
-      // Application.Exit does not raise the form's Closing event, so this path ends without the
-      // save done in SleipnirSBarEditor_Closing.
+      // The Closing handler is taken off first, so this path ends without the save done in
+      // SleipnirSBarEditor_Closing.
+      this.Closing -= new System.ComponentModel.CancelEventHandler(this.SleipnirSBarEditor_Closing);
       Application.Exit();
     }
     #endregion
@@ -968,9 +969,9 @@ namespace IxsaVan.Sleipnir
         }
         else
         {
-          // Cancelling closes the form. The load below still runs, and the Closing handler saves
-          // to the old path.
-          this.Close();      // 閉じる
+          // Cancelling closes the form once it is shown. The load below still runs, and the
+          // Closing handler saves to the old path.
+          this.BeginInvoke( new MethodInvoker( this.Close ) );      // 閉じる
         }
       }
 
