@@ -48,27 +48,6 @@ namespace IxsaVan.Tests
 
 		SleipnirFolder Root { get { return (SleipnirFolder)View.Items[0]; } }
 
-		/// <summary>The tree as text: folders in [], separators as -, engines by name.</summary>
-		static string Shape(DalrotroFolder f)
-		{
-			StringBuilder sb = new StringBuilder();
-			foreach (DalrotroItem item in f.Items)
-			{
-				if (item is DalrotroFolder) sb.Append("[" + ((DalrotroFolder)item).Text + ":" + Shape((DalrotroFolder)item) + "]");
-				else if (item is DalrotroEngine) sb.Append(((DalrotroEngine)item).Text + ",");
-				else sb.Append("-,");
-			}
-			return sb.ToString();
-		}
-
-		void Select(DalrotroItem item)
-		{
-			ListView list = Ui.Get<ListView>(View, "EngineView");
-			View.ContextFolder = item.Parent;
-			list.Items[item.Index].Selected = true;
-			list.Focus();
-		}
-
 		[Fact]
 		public void FirstRunAsksForSearchIniAndWritesTheScript()
 		{
@@ -77,7 +56,7 @@ namespace IxsaVan.Tests
 				f => { ((Sleipnir.Option)f).IniFilePath = ""; f.DialogResult = DialogResult.OK; },
 				Ui.Refused("label_filePath", ".iniファイルを設定してください。"),
 				f => { ((Sleipnir.Option)f).IniFilePath = ini; f.DialogResult = DialogResult.OK; });
-			Assert.Equal("[Folder:[Inner:Google,]-,Yahoo,]Top,", Shape(Root));
+			Assert.Equal("[Folder:[Inner:Google,]-,Yahoo,]Top,", Ui.Shape(Root));
 			byte[] script = File.ReadAllBytes(Path.Combine(folder, "scripts", "検索エンジンの整理.js"));
 			Assert.Contains("IxsaVan.exe", Encoding.GetEncoding("shift_jis").GetString(script));
 			editor.Close();
@@ -97,7 +76,7 @@ namespace IxsaVan.Tests
 		public void LoadReadsEveryFieldAndSaveWritesTheSameNumbering()
 		{
 			Open();
-			Assert.Equal("[Folder:[Inner:Google,]-,Yahoo,]Top,", Shape(Root));
+			Assert.Equal("[Folder:[Inner:Google,]-,Yahoo,]Top,", Ui.Shape(Root));
 			SleipnirFolder outer = (SleipnirFolder)Root.Items[0];
 			SleipnirEngine google = (SleipnirEngine)((SleipnirFolder)outer.Items[0]).Items[0];
 			SleipnirEngine yahoo = (SleipnirEngine)outer.Items[2];
@@ -114,7 +93,7 @@ namespace IxsaVan.Tests
 			Assert.Contains("[Other]\r\nKeep=1\r\n", saved);
 			Root.Items.Clear();
 			Ui.Click(editor, "reloadItem");
-			Assert.Equal("[Folder:[Inner:Google,]-,Yahoo,]Top,", Shape(Root));
+			Assert.Equal("[Folder:[Inner:Google,]-,Yahoo,]Top,", Ui.Shape(Root));
 		}
 
 		[Fact]
@@ -122,7 +101,7 @@ namespace IxsaVan.Tests
 		{
 			File.WriteAllText(ini, "[SearchEngine]\r\nSearchEngineCount=3\r\nSearchEngine0_Name=\"A\"\r\nSearchEngine0_First=\"http://a/\"\r\nSearchEngine2_Name=\"C\"\r\n");
 			Open();
-			Assert.Equal("A,", Shape(Root));
+			Assert.Equal("A,", Ui.Shape(Root));
 		}
 
 		[Fact]
@@ -138,7 +117,7 @@ namespace IxsaVan.Tests
 				Ui.Fill(DialogResult.OK, "textBoxURLFirst", "http://new.example/?q="));
 			Ui.Answer(() => Ui.Click(editor, "addItemItem"), Ui.Fill(DialogResult.Cancel));
 			Ui.Click(editor, "addSeparatorItem");
-			Assert.Equal("[Folder:[Inner:Google,]-,Yahoo,]Top,[新しいフォルダ:]New,-,", Shape(Root));
+			Assert.Equal("[Folder:[Inner:Google,]-,Yahoo,]Top,[新しいフォルダ:]New,-,", Ui.Shape(Root));
 			Assert.Equal("http://new.example/?q=", ((SleipnirEngine)Root.Items[3]).SubText);
 		}
 
@@ -146,17 +125,17 @@ namespace IxsaVan.Tests
 		public void CopyCutPasteAndDelete()
 		{
 			Open();
-			Select(Root.Items[1]);
+			Ui.Select(View, Root.Items[1]);
 			Ui.Click(editor, "copyItemItem");
 			Ui.Click(editor, "pasteItemItem");
-			Select(Root.Items[0]);
+			Ui.Select(View, Root.Items[0]);
 			Ui.Click(editor, "cutItemItem");
-			Assert.Equal("Top,Top,", Shape(Root));
+			Assert.Equal("Top,Top,", Ui.Shape(Root));
 			Ui.Click(editor, "pasteItemItem");
-			Assert.Equal("Top,Top,[Folder:[Inner:Google,]-,Yahoo,]", Shape(Root));
-			Select(Root.Items[0]);
+			Assert.Equal("Top,Top,[Folder:[Inner:Google,]-,Yahoo,]", Ui.Shape(Root));
+			Ui.Select(View, Root.Items[0]);
 			Ui.Click(editor, "deleteItemItem");
-			Assert.Equal("Top,[Folder:[Inner:Google,]-,Yahoo,]", Shape(Root));
+			Assert.Equal("Top,[Folder:[Inner:Google,]-,Yahoo,]", Ui.Shape(Root));
 		}
 
 		[Fact]
@@ -164,7 +143,7 @@ namespace IxsaVan.Tests
 		{
 			Open();
 			SleipnirEngine top = (SleipnirEngine)Root.Items[1];
-			Select(top);
+			Ui.Select(View, top);
 			Ui.Answer(() => Ui.Click(editor, "editItemItem"), Ui.Fill(DialogResult.OK, "textBoxURLFirst", "http://edited.example/"));
 			Assert.Equal("http://edited.example/", top.SubText);
 			Ui.Click(editor, "editTitleItem");
@@ -188,7 +167,7 @@ namespace IxsaVan.Tests
 			System.Drawing.Rectangle innerNode = tree.Nodes[0].Nodes[0].Nodes[0].Bounds;
 			System.Drawing.Point onInner = tree.PointToScreen(new System.Drawing.Point(innerNode.X + 2, innerNode.Y + 2));
 			Ui.Call(View, "FolderView_DragDrop", tree, new DragEventArgs(data, 0, onInner.X, onInner.Y, DragDropEffects.All, DragDropEffects.Move));
-			Assert.Equal("[Folder:[Inner:Google,Top,]-,Yahoo,Top,]Top,", Shape(Root));
+			Assert.Equal("[Folder:[Inner:Google,Top,]-,Yahoo,Top,]Top,", Ui.Shape(Root));
 		}
 
 		[Fact]
@@ -200,7 +179,7 @@ namespace IxsaVan.Tests
 			File.WriteAllText(formFiles + "/b.lpx", Lpx.Text("B検索", "get", "UTF-8", "b", "http://b.example/?q=%s"));
 			Open();
 			Ui.Answer(() => Ui.Click(editor, "addByLpxItemItem"), Ui.Open("\"a.lpx\" \"b.lpx\""));
-			Assert.Equal("[Folder:[Inner:Google,]-,Yahoo,]Top,A検索,B検索,", Shape(Root));
+			Assert.Equal("[Folder:[Inner:Google,]-,Yahoo,]Top,A検索,B検索,", Ui.Shape(Root));
 			Assert.Equal("file:///" + formFiles + "/files/requestRelayCenter.htm?filepath=file:///" + formFiles + "/a.lpx&&target=_self&&Stext=", ((SleipnirEngine)Root.Items[2]).SubText);
 		}
 
@@ -211,14 +190,14 @@ namespace IxsaVan.Tests
 			File.WriteAllText(other, "[SearchEngine]\r\nSearchEngineCount=1\r\nSearchEngine0_Name=\"X\"\r\nSearchEngine0_First=\"http://x/\"\r\n");
 			Open();
 			Ui.Answer(() => Ui.Click(editor, "initFilePathItem"), f => { ((Sleipnir.Option)f).IniFilePath = other; ((Sleipnir.Option)f).PathChanged = true; f.DialogResult = DialogResult.OK; });
-			Assert.Equal("X,", Shape(Root));
+			Assert.Equal("X,", Ui.Shape(Root));
 			Ui.Click(editor, "addSeparatorItem");
 			Ui.Click(editor, "saveExitItem");
 			Assert.False(editor.Visible);
 			Assert.Contains("SearchEngine1_Name=\"─", File.ReadAllText(other));
 			editor.Dispose();
 			Ui.Answer(() => Open());
-			Assert.Equal("X,-,", Shape(Root));
+			Assert.Equal("X,-,", Ui.Shape(Root));
 		}
 
 		[Fact]

@@ -3,7 +3,9 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Text;
 using System.Windows.Forms;
+using IxsaVan.DalrotroView;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -69,6 +71,28 @@ namespace IxsaVan.Tests
 			timer.Start();
 			Application.Run(form);
 			timer.Dispose();
+		}
+
+		/// <summary>A folder's tree as text: folders in [], separators as -, engines by name.</summary>
+		public static string Shape(DalrotroFolder f)
+		{
+			StringBuilder sb = new StringBuilder();
+			foreach (DalrotroItem item in f.Items)
+			{
+				if (item is DalrotroFolder) sb.Append("[" + ((DalrotroFolder)item).Text + ":" + Shape((DalrotroFolder)item) + "]");
+				else if (item is DalrotroEngine) sb.Append(((DalrotroEngine)item).Text + ",");
+				else sb.Append("-,");
+			}
+			return sb.ToString();
+		}
+
+		/// <summary>Opens the item's folder in the view and selects the item in its list.</summary>
+		public static void Select(DalrotroView.DalrotroView view, DalrotroItem item)
+		{
+			ListView list = Get<ListView>(view, "EngineView");
+			view.ContextFolder = item.Parent;
+			list.Items[item.Index].Selected = true;
+			list.Focus();
 		}
 
 		public static void Click(object form, string menuItem) { Get<MenuItem>(form, menuItem).PerformClick(); }

@@ -13,6 +13,7 @@ namespace IxsaVan.IERCS
         private IxsaVan.DalrotroView.DalrotroView dalrotroView_IERCS;
         private System.Windows.Forms.MainMenu mainMenu;
         private System.Windows.Forms.MenuItem FileItem;
+        private System.Windows.Forms.MenuItem saveExitItem;
         private System.Windows.Forms.MenuItem exitItem;
         private System.Windows.Forms.MenuItem ItemItem;
         private System.Windows.Forms.MenuItem addByLpxItemItem;
@@ -114,6 +115,7 @@ namespace IxsaVan.IERCS
             this.editTitleItemL = new System.Windows.Forms.MenuItem();
             this.mainMenu = new System.Windows.Forms.MainMenu();
             this.FileItem = new System.Windows.Forms.MenuItem();
+            this.saveExitItem = new System.Windows.Forms.MenuItem();
             this.exitItem = new System.Windows.Forms.MenuItem();
             this.ItemItem = new System.Windows.Forms.MenuItem();
             this.addByLpxItemItem = new System.Windows.Forms.MenuItem();
@@ -256,12 +258,19 @@ namespace IxsaVan.IERCS
             // 
             this.FileItem.Index = 0;
             this.FileItem.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
+                                                                                     this.saveExitItem,
                                                                                      this.exitItem});
             this.FileItem.Text = "ファイル(&F)";
             // 
+            // saveExitItem
+            // 
+            this.saveExitItem.Index = 0;
+            this.saveExitItem.Text = "保存して終了(&E)";
+            this.saveExitItem.Click += new System.EventHandler(this.saveExitItem_Click);
+            // 
             // exitItem
             // 
-            this.exitItem.Index = 0;
+            this.exitItem.Index = 1;
             this.exitItem.Text = "強制終了(&S)";
             this.exitItem.Click += new System.EventHandler(this.exitItem_Click);
             // 
