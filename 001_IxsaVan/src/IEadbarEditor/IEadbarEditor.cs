@@ -401,9 +401,10 @@ namespace IxsaVan.IEadbarEditor
 			if ((subKey.GetValue("iexplore.exe") == null) || (subKey.GetValue("iexplore.exe").Equals(0) == false)) {
 				
 				DialogResult myResult = MessageBox.Show("この機能を有効にするにはスクリプトのローカルマシンゾーン ロックダウンを解除する必要があります。\n解除しますか？",this.Text , MessageBoxButtons.YesNo , MessageBoxIcon.Warning);
-				// Declining closes the editor, because the entries need the lockdown lifted.
+				// Declining closes the editor once it is shown, because the entries need the lockdown
+				// lifted.
 				if (myResult != DialogResult.Yes){
-					this.Close();
+					this.BeginInvoke(new MethodInvoker(this.Close));
 					return;
 				}
 				subKey.SetValue("iexplore.exe",0);
