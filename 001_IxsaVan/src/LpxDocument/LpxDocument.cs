@@ -88,6 +88,10 @@ namespace IxsaVan.LpxDocument
                 descriptionXmlNode = searchoption.AppendChild(doc.CreateElement("description"));
 
             // 属性を得る
+            XmlNode titleAttr = xseil.Attributes.GetNamedItem("title");
+            if(titleAttr != null)
+                this.title = titleAttr.Value;
+
             XmlNode keywordAttr = dalrotroconfig.Attributes.GetNamedItem("keyword");
             // Absent attributes leave the field at its empty-string default, so empty and missing
             // cannot be told apart.
@@ -137,8 +141,28 @@ namespace IxsaVan.LpxDocument
         /// <param name="filePath">保存するファイルへのパス</param>
         public void Save(string filePath)
         {
-            // Only the XmlDocument is written. Property values changed through setters are not
-            // copied back into it, so edits to those properties are not saved.
+            // The properties are written back to the nodes they were read from; every other node
+            // of the loaded document is saved as it was.
+            XmlElement xseil = (XmlElement)doc.SelectSingleNode("/XSEIL");
+            XmlElement formNode = (XmlElement)doc.SelectSingleNode("/XSEIL/searchform/form");
+            XmlElement dalrotroconfig = (XmlElement)doc.SelectSingleNode("/XSEIL/searchoption/dalrotroconfig");
+            XmlElement mycroftconfig = (XmlElement)doc.SelectSingleNode("/XSEIL/searchoption/mycroftconfig");
+            xseil.SetAttribute("title", this.title);
+            formNode.SetAttribute("action", form.Action);
+            formNode.SetAttribute("method", form.Method == Method.Post ? "post" : "get");
+            formNode.SetAttribute("encoding", form.Enctype);
+            dalrotroconfig.SetAttribute("charset", form.Charset.WebName);
+            dalrotroconfig.SetAttribute("keyword", this.keyword);
+            dalrotroconfig.SetAttribute("resulturl", this.resulturl);
+            dalrotroconfig.SetAttribute("stext", this.stext);
+            dalrotroconfig.SetAttribute("sbutton", this.sbutton);
+            doc.SelectSingleNode("/XSEIL/searchoption/description").InnerXml = this.description;
+            mycroftconfig.SetAttribute("alsomatch", this.alsomatch);
+            mycroftconfig.SetAttribute("update", this.update);
+            mycroftconfig.SetAttribute("updateIcon", this.updateIcon);
+            mycroftconfig.SetAttribute("updateCheckDays", this.updateCheckDays);
+            mycroftconfig.SetAttribute("bannerLink", this.bannerLink);
+
             XmlTextWriter xtw = new XmlTextWriter(filePath, Encoding.UTF8);
             doc.Save(xtw);
             xtw.Close();

@@ -47,12 +47,12 @@ namespace IxsaVan.LpxFileEditor{
 
 		/// <summary>
 		/// Writes the title, action, method and charset as attributes of one search element, each
-		/// quoted as given. The sherlockFolderPath argument is not used in the output path. The
-		/// file is written as UTF-8 and fully overwritten, since the append flag is false.
+		/// quoted as given, into sherlockFolderPath as "title.src". The file is written as UTF-8 and
+		/// fully overwritten, since the append flag is false.
 		/// </summary>
 		public void convert2Sherlock(LpxLoader lpx, string sherlockFolderPath) {
 
-			System.IO.StreamWriter srcWriter = new StreamWriter("パス" , false , Encoding.UTF8);
+			System.IO.StreamWriter srcWriter = new StreamWriter(Path.Combine(sherlockFolderPath, lpx.title + ".src") , false , Encoding.UTF8);
 			srcWriter.WriteLine("<search");
 			srcWriter.WriteLine("name = \"" + lpx.title + "\"");
 			srcWriter.WriteLine("action = \"" + lpx.action + "\"");
