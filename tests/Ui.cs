@@ -113,8 +113,13 @@ namespace IxsaVan.Tests
 				Form f = Application.OpenForms.Cast<Form>().LastOrDefault(x => !before.Contains(x) && x.Visible && x.Modal);
 				if (f == null) return;
 				if (queue.Count == 0) { failed = failed ?? new Exception("unexpected window " + f.Text); f.DialogResult = DialogResult.Cancel; return; }
-				try { queue.Dequeue()(f); }
-				catch (Exception e) { failed = failed ?? e; f.DialogResult = DialogResult.Cancel; }
+				Action<Form> answer = queue.Dequeue();
+				// given after this tick, so a window that the answer opens gets its answer too
+				f.BeginInvoke((MethodInvoker)delegate
+				{
+					try { answer(f); }
+					catch (Exception e) { failed = failed ?? e; f.DialogResult = DialogResult.Cancel; }
+				});
 			};
 			timer.Start();
 			try { action(); }
