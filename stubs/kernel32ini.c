@@ -9,7 +9,6 @@
 #include <stdlib.h>
 #include <string.h>
 #include <strings.h>
-#include <ctype.h>
 
 typedef struct { char **line; int count; const char *eol; } Ini;
 
@@ -64,7 +63,7 @@ static void release(Ini *ini)
 	free(ini->line);
 }
 
-/* The section name of a "[name]" line, or NULL for any other line. */
+/* Whether the line is the header "[name]" of section name (of any section when name is NULL). */
 static int is_section(const char *line, const char *name)
 {
 	char buf[1024], *s, *close;

@@ -48,10 +48,10 @@ namespace IxsaVan.Tests
 		{
 			Registry.CurrentUser.CreateSubKey(Lockdown).DeleteValue("iexplore.exe", false);
 			editor = new IEadbarEditor.IEadbarEditor();
-			Ui.Answer(() => Application.Run(editor), Ui.Button("No"));
+			Ui.Answer(() => Application.Run(editor), Ui.Fill(DialogResult.No));
 			Assert.True(editor.IsDisposed);
 			Assert.Null(Registry.CurrentUser.OpenSubKey(Lockdown).GetValue("iexplore.exe"));
-			Ui.Answer(() => Open(), Ui.Button("Yes"));
+			Ui.Answer(() => Open(), Ui.Fill(DialogResult.Yes));
 			Assert.Equal(0, Registry.CurrentUser.OpenSubKey(Lockdown).GetValue("iexplore.exe"));
 			editor.Dispose();
 			Ui.Answer(() => Open());
@@ -114,7 +114,7 @@ namespace IxsaVan.Tests
 			System.IO.Directory.CreateDirectory(formFiles);
 			System.IO.File.WriteAllText(formFiles + "/a.lpx", Lpx.Text("A検索", "get", "UTF-8", "ak", "http://a.example/?q=%s"));
 			Open();
-			Ui.Answer(() => Ui.Click(editor, "addByLpxItem"), Ui.Open("a.lpx"), Ui.Button("Yes"));
+			Ui.Answer(() => Ui.Click(editor, "addByLpxItem"), Ui.Open("a.lpx"), Ui.Fill(DialogResult.Yes));
 			Assert.Equal("ak,A検索,g,y", Titles);
 			Assert.Equal("file:///" + formFiles + "/files/requestRelayCenter.htm?filepath=file:///" + formFiles + "/a.lpx&target=_self&Stext=%s",
 				((ListViewItemIEad)List.Items[1]).URL);

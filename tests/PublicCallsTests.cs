@@ -35,7 +35,7 @@ namespace IxsaVan.Tests
 			foreach (string path in new[] { folder + "/none.lpx", Write("b.lpx", "<XSEIL"), missingAttribute })
 				Ui.Answer(() => new LpxLoader(path), f => { Assert.Equal("実行エラー", f.Text); f.DialogResult = DialogResult.OK; });
 			LpxLoader partly = null;
-			Ui.Answer(() => partly = new LpxLoader(missingAttribute), Ui.Button("OK"));
+			Ui.Answer(() => partly = new LpxLoader(missingAttribute), Ui.Fill(DialogResult.OK));
 			Assert.Equal("m", partly.keyword);
 			Assert.Equal("", partly.description);
 		}

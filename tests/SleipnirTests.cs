@@ -29,7 +29,7 @@ namespace IxsaVan.Tests
 			ini = Path.Combine(folder, "Search.ini");
 			File.WriteAllText(ini, Ini);
 			Directory.CreateDirectory(Path.Combine(folder, "scripts"));
-			new ConfigManager(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData) + "/IxsaVan/config.xml")["sleipnirSearchIniFilePath"] = ini;
+			new ConfigManager(Ui.ConfigXml)["sleipnirSearchIniFilePath"] = ini;
 		}
 
 		public void Dispose()
@@ -51,7 +51,7 @@ namespace IxsaVan.Tests
 		[Fact]
 		public void FirstRunAsksForSearchIniAndWritesTheScript()
 		{
-			File.Delete(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData) + "/IxsaVan/config.xml");
+			File.Delete(Ui.ConfigXml);
 			Ui.Answer(() => Open(),
 				f => { ((Sleipnir.Option)f).IniFilePath = ""; f.DialogResult = DialogResult.OK; },
 				Ui.Refused("label_filePath", ".iniファイルを設定してください。"),
@@ -60,13 +60,13 @@ namespace IxsaVan.Tests
 			byte[] script = File.ReadAllBytes(Path.Combine(folder, "scripts", "検索エンジンの整理.js"));
 			Assert.Contains("IxsaVan.exe", Encoding.GetEncoding("shift_jis").GetString(script));
 			editor.Close();
-			Assert.Equal(ini, new ConfigManager(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData) + "/IxsaVan/config.xml")["sleipnirSearchIniFilePath"]);
+			Assert.Equal(ini, new ConfigManager(Ui.ConfigXml)["sleipnirSearchIniFilePath"]);
 		}
 
 		[Fact]
 		public void CancelOnFirstRunClosesTheEditor()
 		{
-			File.Delete(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData) + "/IxsaVan/config.xml");
+			File.Delete(Ui.ConfigXml);
 			editor = new SleipnirSBarEditor();
 			Ui.Answer(() => Application.Run(editor), Ui.Fill(DialogResult.Cancel));
 			Assert.True(editor.IsDisposed);

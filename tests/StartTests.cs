@@ -46,7 +46,7 @@ namespace IxsaVan.Tests
 		{
 			string ini = Ui.NewFolder() + "/Search.ini";
 			File.WriteAllText(ini, "[SearchEngine]\r\nSearchEngineCount=0\r\n");
-			new ConfigManager(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData) + "/IxsaVan/config.xml")["sleipnirSearchIniFilePath"] = ini;
+			new ConfigManager(Ui.ConfigXml)["sleipnirSearchIniFilePath"] = ini;
 			Registry.CurrentUser.CreateSubKey(@"Software\Microsoft\Internet Explorer\Main\FeatureControl\FEATURE_LOCALMACHINE_LOCKDOWN").SetValue("iexplore.exe", 0);
 			Form opened = RunMain(start => Ui.Call(start, link, start, new LinkLabelLinkClickedEventArgs(null)));
 			Assert.IsType(editor, opened);

@@ -21,17 +21,20 @@ namespace IxsaVan.Tests
 			Environment.SetEnvironmentVariable("PATH", Path.GetFullPath(Path.Combine(Here, "../../../../stubs")) + ":" + Environment.GetEnvironmentVariable("PATH"));
 		}
 
-		/// <summary>The addresses the browser stand-in was started with, once count of them are there.</summary>
-		public static string OpenedUrls(int count = 1)
+		/// <summary>The address the browser stand-in was started with, once it is there.</summary>
+		public static string OpenedUrls()
 		{
 			string log = Environment.GetFolderPath(Environment.SpecialFolder.Personal) + "/opened-urls.log";
-			for (int i = 0; i < 100 && (!File.Exists(log) || File.ReadAllLines(log).Length < count); i++) System.Threading.Thread.Sleep(50);
+			for (int i = 0; i < 100 && !File.Exists(log); i++) System.Threading.Thread.Sleep(50);
 			string text = File.Exists(log) ? File.ReadAllText(log) : "";
 			File.Delete(log);
 			return text;
 		}
 
 		public static string AppData { get { return Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + "/IxsaVan"; } }
+
+		/// <summary>The Sleipnir editor's settings file (config.xml under local application data).</summary>
+		public static string ConfigXml { get { return Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData) + "/IxsaVan/config.xml"; } }
 
 		public static string Here { get { return Path.GetDirectoryName(typeof(Ui).Assembly.Location); } }
 
@@ -54,8 +57,6 @@ namespace IxsaVan.Tests
 		}
 
 		public static T Get<T>(object o, string name) { return (T)FieldOf(o.GetType(), name).GetValue(o); }
-
-		public static void Set(object o, string name, object value) { FieldOf(o.GetType(), name).SetValue(o, value); }
 
 		public static object Call(object o, string name, params object[] args)
 		{
@@ -142,12 +143,6 @@ namespace IxsaVan.Tests
 		public static Action<Form> Refused(string box, string error)
 		{
 			return f => Assert.Equal(error, Get<ErrorProvider>(f, "errorProvider").GetError(Get<Control>(f, box)));
-		}
-
-		/// <summary>Answers a message box by its button's text.</summary>
-		public static Action<Form> Button(string text)
-		{
-			return f => f.DialogResult = text == "Yes" ? DialogResult.Yes : text == "No" ? DialogResult.No : DialogResult.OK;
 		}
 
 		/// <summary>Answers an open file dialog: types the names into it and presses Open.</summary>
