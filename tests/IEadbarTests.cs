@@ -108,6 +108,15 @@ namespace IxsaVan.Tests
 		}
 
 		[Fact]
+		public void AfterAStartTheClickedEntryIsTheOneDeleted()
+		{
+			Registry.CurrentUser.CreateSubKey(SearchUrl + "\\m").SetValue("", "http://m.example/%s");
+			editor = new IEadbarEditor.IEadbarEditor();
+			Ui.Run(editor, () => { List.Items[1].Selected = true; Ui.Click(editor, "deleteItem"); Ui.Click(editor, "saveExitItem"); });
+			Assert.Equal("g=http://g.example/?q=%s,y=http://y.example/?p=%s", Registered());
+		}
+
+		[Fact]
 		public void AddFromLpxOffersTheKeywordEntry()
 		{
 			string formFiles = Ui.AppData + "/FormFiles";

@@ -54,9 +54,6 @@ namespace IxsaVan.IEadbarEditor
 			// looked for.
 			this.addItemByFileDialog.InitialDirectory =
 				Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + @"\IxsaVan\FormFiles";
-			// The list is filled here, before Load. If Load then closes the window, these entries
-			// are simply discarded.
-			EListIEad.addEnginesByReg();
 		}
 
 		/// <summary>
@@ -409,6 +406,8 @@ namespace IxsaVan.IEadbarEditor
 				}
 				subKey.SetValue("iexplore.exe",0);
 			}
+			// The list is filled once the list has its handle, so only the last entry added stays selected.
+			EListIEad.addEnginesByReg();
 		}
 	}
 }

@@ -55,12 +55,10 @@ namespace IxsaVan.LpxDocument
                 xtr.Close();
             }
 
-            // The form is read before the root name is checked; a file without the searchform
-            // nodes throws NullReferenceException here before the XSEIL message can appear.
-            form = new searchForm(doc);
-
             if(doc.DocumentElement.Name != "XSEIL")
                 throw new ApplicationException("検索エンジンの定義ファイルではありません。");
+
+            form = new searchForm(doc);
 
             // ノードを取得
             XmlNode xseil = doc.SelectSingleNode("/XSEIL");
