@@ -121,6 +121,30 @@ namespace IxsaVan.Tests
 		}
 
 		[Fact]
+		public void PasteShortcutsAndDropsKeepTheTwoLevelLayout()
+		{
+			Open();
+			IERCSFolder f1 = (IERCSFolder)Root.Items[0];
+			Ui.Select(View, Root.Items[1]);
+			Ui.Click(editor, "copyItemItem");
+			View.ContextFolder = f1;
+			Ui.Click(editor, "pasteItemItem");
+			// the create items are clicked without their menu's popup, as a shortcut does
+			Ui.Click(editor, "addFolderItem");
+			Ui.Select(View, f1.Items[0]);
+			Ui.Click(editor, "copyItemItem");
+			View.ContextFolder = Root;
+			Ui.Answer(() => { Ui.Click(editor, "pasteItemItem"); Ui.Click(editor, "addItemItem"); Ui.Click(editor, "addByLpxItemItem"); });
+			Assert.Equal("[F1:A,][F2:]", Ui.Shape(Root));
+			IERCSFolder dropped = new IERCSFolder();
+			dropped.Text = "F3";
+			((IERCSFolder)Root.Items[1]).Items.Add(dropped);
+			editor.Close();
+			Assert.EndsWith("<enginelist><engines><folder name=\"F1\"><engine name=\"A\" url=\"formfiles:a.lpx\" /></folder><folder name=\"F2\" /></engines>" +
+				"<rcsconfig newwindow=\"False\" outsideIE=\"True\" /></enginelist>", File.ReadAllText(xml));
+		}
+
+		[Fact]
 		public void SaveAndExitSavesAndForceExitDoesNot()
 		{
 			editor = new IERCSEditor();

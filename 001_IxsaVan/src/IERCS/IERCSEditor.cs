@@ -612,9 +612,12 @@ namespace IxsaVan.IERCS
                     folder.SetAttribute("name",folderItem.Text);
 
                     for ( int j = 0; j < folderItem.Items.Count; j++ ) {
+                        // Only engines inside a folder are saved. A folder that a drop put inside
+                        // a folder is left out.
+                        if ( !(folderItem.Items[j] is IERCSEngine) ) {
+                            continue;
+                        }
                         XmlElement engine = enginelist.CreateElement("engine");
-                        // This cast assumes a folder holds only engines. A folder pasted inside
-                        // another folder makes it throw.
                         IERCSEngine engineItem = (IERCSEngine)folderItem.Items[j];
                         engine.SetAttribute("name",engineItem.Text);
                         engine.SetAttribute("url",engineItem.SubText);
@@ -660,6 +663,10 @@ namespace IxsaVan.IERCS
 
         private void addByLpxItemItem_Click(object sender, System.EventArgs e)
         {
+            // Engines go inside a folder only. A shortcut reaches this without the menu's popup.
+            if ( dalrotroView_IERCS.ContextFolder == dalrotroView_IERCS.Items[0] ) {
+                return;
+            }
             DialogResult result = addItemByFileDialog.ShowDialog();
 
             if ( result == DialogResult.OK ) {
@@ -672,12 +679,20 @@ namespace IxsaVan.IERCS
             newFolder.Text = "新しいフォルダ";
 
             // A folder can be added only while the root is the context folder. The popup handlers
-            // disable this item elsewhere, but the Ctrl+F shortcut may still reach it.
+            // disable this item elsewhere, and the Ctrl+F shortcut, which reaches it without them,
+            // adds nothing there.
+            if ( dalrotroView_IERCS.ContextFolder != dalrotroView_IERCS.Items[0] ) {
+                return;
+            }
             dalrotroView_IERCS.ContextFolder.Items.Add(newFolder);
             newFolder.BeginEditTitle();
         }
 
         private void addItemItem_Click(object sender, System.EventArgs e) {
+            // Engines go inside a folder only. A shortcut reaches this without the menu's popup.
+            if ( dalrotroView_IERCS.ContextFolder == dalrotroView_IERCS.Items[0] ) {
+                return;
+            }
             IERCSEngine newItem = new IERCSEngine();
             newItem.Text = "新しいアイテム";
 
@@ -708,11 +723,12 @@ namespace IxsaVan.IERCS
         }
 
         private void pasteItemItem_Click(object sender, System.EventArgs e) {
-            if ( clipItem is IERCSEngine ||
-                    clipItem is IERCSFolder ) {
+            bool atRoot = dalrotroView_IERCS.ContextFolder == dalrotroView_IERCS.Items[0];
+            if ( (clipItem is IERCSEngine && !atRoot) ||
+                    (clipItem is IERCSFolder && atRoot) ) {
                 // A fresh clone is added on each paste, so the same clip can be pasted many times
-                // without sharing one instance. A pasted folder may end up nested inside a folder,
-                // which saveEngines cannot store.
+                // without sharing one instance. Folders are pasted at the root only and engines
+                // inside a folder only, the two-level layout that saveEngines writes.
                 dalrotroView_IERCS.ContextFolder.Items.Add(((DalrotroItem)clipItem.Clone()));
             }
         }
