@@ -61,6 +61,7 @@ namespace IxsaVan.Tests
 		[Fact]
 		public void TheListComesFromTheRegistryWithoutInvalidEntries()
 		{
+			Registry.CurrentUser.CreateSubKey(SearchUrl + "\\nourl").Close();
 			Open();
 			Assert.Equal("g,y", Titles);
 			Assert.Equal("http://g.example/?q=%s", ((ListViewItemIEad)List.Items[0]).URL);

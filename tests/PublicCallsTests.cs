@@ -68,6 +68,8 @@ namespace IxsaVan.Tests
 				"new <i>text</i>", "http://also.e/", "http://up.e/e.src", "http://up.e/e.gif", "3", "http://banner.e/" },
 				new[] { saved.title, saved.action, saved.method, saved.encoding, saved.charset, saved.keyword, saved.resulturl, saved.stext, saved.sbutton,
 				saved.description, saved.alsomatch, saved.update, saved.updateIcon, saved.updateCheckDays, saved.bannerLink });
+			string noCharset = Write("n.lpx", Lpx.Text("N", "get", "UTF-8", "n", "http://n/").Replace(" charset=\"UTF-8\"", ""));
+			Assert.Equal(Encoding.UTF8, new LpxDocument.LpxDocument(noCharset).Form.Charset);
 			string other = Write("o.lpx", Lpx.Text("O", "get", "UTF-8", "o", "http://o/").Replace("XSEIL", "notxseil"));
 			Assert.Equal("検索エンジンの定義ファイルではありません。", Assert.Throws<System.ApplicationException>(() => new LpxDocument.LpxDocument(other)).Message);
 		}

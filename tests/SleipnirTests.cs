@@ -136,6 +136,15 @@ namespace IxsaVan.Tests
 			Ui.Select(View, Root.Items[0]);
 			Ui.Click(editor, "deleteItemItem");
 			Assert.Equal("Top,[Folder:[Inner:Google,]-,Yahoo,]", Ui.Shape(Root));
+			SleipnirEngine replacing = new SleipnirEngine();
+			replacing.Text = "New";
+			Root.Items[0] = replacing;
+			Assert.Equal("New", Ui.Get<ListView>(View, "EngineView").Items[0].Text);
+			SleipnirFolder root = Root;
+			root.Remove();
+			Assert.Empty(View.Items);
+			Assert.Empty(Ui.Get<TreeView>(View, "FolderView").Nodes);
+			View.Items.Add(root);
 		}
 
 		[Fact]
@@ -168,6 +177,11 @@ namespace IxsaVan.Tests
 			System.Drawing.Point onInner = tree.PointToScreen(new System.Drawing.Point(innerNode.X + 2, innerNode.Y + 2));
 			Ui.Call(View, "FolderView_DragDrop", tree, new DragEventArgs(data, 0, onInner.X, onInner.Y, DragDropEffects.All, DragDropEffects.Move));
 			Assert.Equal("[Folder:[Inner:Google,Top,]-,Yahoo,Top,]Top,", Ui.Shape(Root));
+			View.ContextFolder = (SleipnirFolder)Root.Items[0];
+			System.Drawing.Point belowRows = list.PointToScreen(new System.Drawing.Point(5, list.ClientSize.Height - 5));
+			DragEventArgs intoItself = new DragEventArgs(new DataObject(new DragItemContainer(Root.Items[0])), 0, belowRows.X, belowRows.Y, DragDropEffects.All, DragDropEffects.Move);
+			Ui.Call(View, "EngineView_DragOver", list, intoItself);
+			Assert.Equal(DragDropEffects.None, intoItself.Effect);
 		}
 
 		[Fact]

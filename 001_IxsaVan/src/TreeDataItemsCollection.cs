@@ -95,9 +95,9 @@ namespace IxsaVan
 		public void Remove( TreeDataItem item )
 		{
 			itemsCollection.Remove(item);
-			// A node leaves the shared list only if this collection becomes empty after removal;
-			// removing one of several items keeps the node listed.
-			if( this.Count == 0 && item is TreeDataNode )
+			// A removed node leaves the shared list once it holds no items; one that still holds
+			// items stays listed, so they keep it as their Parent.
+			if( item is TreeDataNode && ((TreeDataNode)item).Items.Count == 0 )
 			{
 				allParentNodes.Remove(item);
 			}

@@ -54,13 +54,15 @@ namespace IxsaVan.DalrotroView
 		{
 			get
 			{
-				if( Parent == null)
+				// A top-level item's siblings are the view's own list.
+				DalrotroItemsCollection siblings = Parent != null ? Parent.Items : ( DalrotroView != null ? DalrotroView.Items : null );
+				if( siblings == null)
 				{
 					return null;
 				}
-				else if ( Index + 1 < Parent.Items.Count )
+				else if ( Index + 1 < siblings.Count )
 				{
-					return Parent.Items[Index+1];
+					return siblings[Index+1];
 				}
 				else
 				{
@@ -74,13 +76,14 @@ namespace IxsaVan.DalrotroView
 		{
 			get
 			{
-				if( Parent == null)
+				DalrotroItemsCollection siblings = Parent != null ? Parent.Items : ( DalrotroView != null ? DalrotroView.Items : null );
+				if( siblings == null)
 				{
 					return null;
 				}
 				else if ( Index != 0 )
 				{
-					return Parent.Items[Index-1];
+					return siblings[Index-1];
 				}
 				else
 				{
@@ -99,9 +102,9 @@ namespace IxsaVan.DalrotroView
 			{
 				if( Parent == null)
 				{
-					// Returns 0 with no parent, so Index cannot tell an unparented item from the
-					// first child.
-					return 0;
+					// A top-level item's position is in the view's list. A detached item gives 0, so
+					// Index cannot tell it from the first child.
+					return DalrotroView != null ? DalrotroView.Items.IndexOf(this) : 0;
 				}
 				else
 				{
@@ -119,6 +122,10 @@ namespace IxsaVan.DalrotroView
 			if ( Parent != null )
 			{
 				Parent.Items.Remove(this);
+			}
+			else if ( DalrotroView != null )
+			{
+				DalrotroView.Items.Remove(this);
 			}
 		} 
 		#endregion

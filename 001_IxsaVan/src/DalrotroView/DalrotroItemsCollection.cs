@@ -51,11 +51,10 @@ namespace IxsaVan.DalrotroView
 			}
 			set
 			{
-				((DalrotroItem)m_itemsCollection[index]).setParent(null);
-				// The replaced item is detached and the new one attached, but no view update is
-				// made, so the displayed lists are not refreshed.
-				value.setParent(this.Owner);
-				this.m_itemsCollection[index] = value;
+				// Goes through RemoveAt and Insert, so the replaced item is detached and the new one
+				// attached with the same view updates as any removal and insertion.
+				RemoveAt(index);
+				Insert(index, value);
 			}
 		} 
 		#endregion

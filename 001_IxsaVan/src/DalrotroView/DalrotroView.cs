@@ -539,9 +539,10 @@ namespace IxsaVan.DalrotroView
         System.Drawing.Point pointToClient = EngineView.PointToClient(new System.Drawing.Point(e.X, e.Y));
         ListViewItem mouseItem = EngineView.GetItemAt(pointToClient.X, pointToClient.Y);
         DalrotroItem dragItem = (DalrotroItem)((DragItemContainer)e.Data.GetData(typeof(DragItemContainer))).Tag;
-        if(mouseItem != null)
+        if(mouseItem != null || ContextFolder != null)
         {
-          DalrotroItem mouseLapItem = (DalrotroItem)mouseItem.Tag;
+          // Below the rows the drop goes into the open folder, so the walk starts there.
+          DalrotroItem mouseLapItem = mouseItem != null ? (DalrotroItem)mouseItem.Tag : ContextFolder;
           // Walks from the hovered item up through its parents. If the dragged item is the hovered
           // item or one of its ancestors, the drop is refused, so a folder can never be dropped
           // into itself or into one of its own subfolders.
@@ -740,7 +741,7 @@ namespace IxsaVan.DalrotroView
       // cancelled drag leaves it in place.
       if ((DragDropEffects.Move == (result & DragDropEffects.Move)))
       {
-        ((DalrotroFolder)((TreeNode)e.Item).Tag).Parent.Items.Remove(((DalrotroFolder)((TreeNode)e.Item).Tag));
+        ((DalrotroFolder)((TreeNode)e.Item).Tag).Remove();
       }
     }
 

@@ -542,8 +542,10 @@ namespace IxsaVan.IERCS
             for ( int fi = 0; fi < folderList.Count; fi++ ) {
                 IERCSFolder IERCSNewFolder = new IERCSFolder();
                 XmlNode folderItem = folderList.Item(fi);
-                // A folder element without a name attribute makes GetNamedItem return null, and
-                // reading Value then throws NullReferenceException, which nothing here catches.
+                // A folder element without a name attribute is not read, as a bad engine is not.
+                if ( folderItem.Attributes.GetNamedItem("name") == null ) {
+                    continue;
+                }
                 IERCSNewFolder.Text = folderItem.Attributes.GetNamedItem("name").Value;
 
                 XmlNodeList engineList = folderItem.SelectNodes("engine");
@@ -551,8 +553,10 @@ namespace IxsaVan.IERCS
                     IERCSEngine engine = new IERCSEngine();
                     XmlNode engineItem = engineList.Item(ei);
 
-                    // Only XmlException is caught. An engine missing name or url fails with
-                    // NullReferenceException instead, so the loop does not skip it.
+                    // An engine missing name or url is skipped.
+                    if ( engineItem.Attributes.GetNamedItem("name") == null || engineItem.Attributes.GetNamedItem("url") == null ) {
+                        continue;
+                    }
                     try {
                         engine.Text = engineItem.Attributes.GetNamedItem("name").Value;
                         engine.SubText = engineItem.Attributes.GetNamedItem("url").Value;
@@ -837,6 +841,7 @@ namespace IxsaVan.IERCS
         {
             About about = new About();
             about.ShowDialog(TopLevelControl);
+            about.Dispose();
         }
 
         private void ItemItem_Popup(object sender, System.EventArgs e)

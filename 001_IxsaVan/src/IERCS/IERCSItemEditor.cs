@@ -235,6 +235,8 @@ namespace IxsaVan.IERCS
 		{
 			if( this.DialogResult == DialogResult.OK )
 			{
+				// Errors of an earlier try are cleared, so only the field refused now is marked.
+				errorProvider.Clear();
 				IERCSEngine newItemData = new IERCSEngine();
 				newItemData.Text = text;
 				newItemData.SubText = subtext;

@@ -234,12 +234,13 @@ namespace IxsaVan.IERCS
 		/// <param name="e">EventHandlerに従う</param>
 		private void button_fileRefClick(object sender, System.EventArgs e)
 		{
-			// The result is ignored. After a cancel, FileName keeps its previous value, yet the
-			// path is still flagged as changed.
-			selectIniFileDialog.ShowDialog();
+			// After a cancel, FileName keeps its previous value and the path is not flagged as
+			// changed.
+			DialogResult result = selectIniFileDialog.ShowDialog();
 			this.label_filePath.Text = this.IniFilePath;
 			// Callers read PathChanged after the dialog to decide whether to reload the list.
-			PathChanged = true;
+			if ( result == DialogResult.OK )
+				PathChanged = true;
 		}
 		#endregion
 

@@ -155,6 +155,7 @@ namespace IxsaVan.IEadbarEditor
 		private void formClosing(object sender , System.ComponentModel.CancelEventArgs e)
 		{
 			if (this.DialogResult == DialogResult.OK ) {
+				this.errorProvider.Clear();
 				
 				ListViewItemIEad input = new ListViewItemIEad();
 				input.Title = this.title;

@@ -385,6 +385,7 @@ namespace IxsaVan.IEadbarEditor
 		{
 			About window = new About();
 			window.ShowDialog(this.TopLevelControl);
+			window.Dispose();
 		}
 		#endregion
 
@@ -401,11 +402,13 @@ namespace IxsaVan.IEadbarEditor
 				// Declining closes the editor once it is shown, because the entries need the lockdown
 				// lifted.
 				if (myResult != DialogResult.Yes){
+					subKey.Close();
 					this.BeginInvoke(new MethodInvoker(this.Close));
 					return;
 				}
 				subKey.SetValue("iexplore.exe",0);
 			}
+			subKey.Close();
 			// The list is filled once the list has its handle, so only the last entry added stays selected.
 			EListIEad.addEnginesByReg();
 		}

@@ -77,7 +77,10 @@ namespace IxsaVan.IEadbarEditor
 			subKeys = regKey.GetSubKeyNames();
 
 			for (int i=0;i < subKeys.GetUpperBound(0)+1 ; i++) {
-				string name = (string)regKey.OpenSubKey(subKeys[i]).GetValue("");
+				// A subkey without a default value gives an empty URL, which the validator refuses.
+				RegistryKey engineKey = regKey.OpenSubKey(subKeys[i]);
+				string name = (string)engineKey.GetValue("", "");
+				engineKey.Close();
 				ListViewItemIEad newItem = new ListViewItemIEad();
 				newItem.Title = subKeys[i];
 				newItem.URL = name;
@@ -87,6 +90,7 @@ namespace IxsaVan.IEadbarEditor
 					this.addEngine(newItem);
 				}
  			}
+			regKey.Close();
 		}
 
 		public void addEngine(string lpxFilePath)

@@ -303,8 +303,9 @@ namespace IxsaVan.LpxDocument
 
         internal searchForm(System.Xml.XmlDocument doc)
         {
-            // Each lookup assumes the attribute exists; a missing action, method, encoding or
-            // charset throws NullReferenceException.
+            // Each lookup assumes the attribute exists; a missing action, method or encoding
+            // throws NullReferenceException. The charset is optional, as the document class
+            // creates a missing dalrotroconfig, and stays UTF-8 when absent.
             this.Action = doc.SelectSingleNode("/XSEIL/searchform/form/@action").Value;
 
             string method = doc.SelectSingleNode("/XSEIL/searchform/form/@method").Value;
@@ -319,7 +320,9 @@ namespace IxsaVan.LpxDocument
 
             this.Enctype = doc.SelectSingleNode("/XSEIL/searchform/form/@encoding").Value;
             // An unknown charset name makes GetEncoding throw ArgumentException.
-            this.Charset = Encoding.GetEncoding(doc.SelectSingleNode("/XSEIL/searchoption/dalrotroconfig/@charset").Value);
+            XmlNode charsetAttr = doc.SelectSingleNode("/XSEIL/searchoption/dalrotroconfig/@charset");
+            if(charsetAttr != null)
+                this.Charset = Encoding.GetEncoding(charsetAttr.Value);
         }
 
         public FormElementsCollection Elements

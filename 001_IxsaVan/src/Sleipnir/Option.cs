@@ -178,11 +178,12 @@ namespace IxsaVan.Sleipnir{
 		}
 		
 		private void button_fileRefClick(object sender, System.EventArgs e){
-			selectIniFileDialog.ShowDialog();
-			// If the dialog is cancelled, its FileName keeps the previous path. PathChanged is
-			// still set to true even then.
+			DialogResult result = selectIniFileDialog.ShowDialog();
+			// If the dialog is cancelled, its FileName keeps the previous path and PathChanged is
+			// left as it was.
 			label_filePath.Text = IniFilePath;
-			PathChanged = true;
+			if(result == DialogResult.OK)
+				PathChanged = true;
 		}
 		
 		private void OptionClosing(object sender, System.ComponentModel.CancelEventArgs e){

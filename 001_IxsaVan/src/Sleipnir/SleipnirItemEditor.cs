@@ -333,6 +333,7 @@ namespace IxsaVan.Sleipnir{
 		private void formClosing(object sender, System.ComponentModel.CancelEventArgs e){
 			// OKボタンを押されたとき
 			if(this.DialogResult == DialogResult.OK){
+				errorProvider.Clear();
 				
 				// 編集対象のアイテムデータを作る
 				SleipnirEngine itemData = new SleipnirEngine();

@@ -871,6 +871,7 @@ namespace IxsaVan.Sleipnir
     {
       About aboutForm = new About();
       aboutForm.ShowDialog( this.TopLevelControl );
+      aboutForm.Dispose();
     }
     #endregion
     #endregion
@@ -965,12 +966,17 @@ namespace IxsaVan.Sleipnir
             {
               sw.Close();
             }
+            if ( sr != null )
+            {
+              sr.Close();
+            }
           }
         }
         else
         {
-          // Cancelling closes the form once it is shown. The load below still runs, and the
-          // Closing handler saves to the old path.
+          // Cancelling closes the form once it is shown, without the save of the Closing handler,
+          // so the list read below from the missing path is neither written nor recorded.
+          this.Closing -= new System.ComponentModel.CancelEventHandler(this.SleipnirSBarEditor_Closing);
           this.BeginInvoke( new MethodInvoker( this.Close ) );      // 閉じる
         }
       }
