@@ -54,15 +54,13 @@ namespace IxsaVan.DalrotroView
 		{
 			get
 			{
-				// A top-level item's siblings are the view's own list.
-				DalrotroItemsCollection siblings = Parent != null ? Parent.Items : ( DalrotroView != null ? DalrotroView.Items : null );
-				if( siblings == null)
+				if( Siblings == null)
 				{
 					return null;
 				}
-				else if ( Index + 1 < siblings.Count )
+				else if ( Index + 1 < Siblings.Count )
 				{
-					return siblings[Index+1];
+					return Siblings[Index+1];
 				}
 				else
 				{
@@ -76,14 +74,13 @@ namespace IxsaVan.DalrotroView
 		{
 			get
 			{
-				DalrotroItemsCollection siblings = Parent != null ? Parent.Items : ( DalrotroView != null ? DalrotroView.Items : null );
-				if( siblings == null)
+				if( Siblings == null)
 				{
 					return null;
 				}
 				else if ( Index != 0 )
 				{
-					return siblings[Index-1];
+					return Siblings[Index-1];
 				}
 				else
 				{
@@ -100,18 +97,41 @@ namespace IxsaVan.DalrotroView
 		{
 			get
 			{
-				if( Parent == null)
+				if( Siblings == null)
 				{
-					// A top-level item's position is in the view's list. A detached item gives 0, so
-					// Index cannot tell it from the first child.
-					return DalrotroView != null ? DalrotroView.Items.IndexOf(this) : 0;
+					// A detached item gives 0, so Index cannot tell it from the first child.
+					return 0;
 				}
 				else
 				{
-					return parent.Items.IndexOf(this);
+					return Siblings.IndexOf(this);
 				}
 			}
 		} 
+		#endregion
+		#region Siblings
+		/// <summary>
+		/// The list that holds this item: the parent's, or the view's own list for a top-level
+		/// item. Null for a detached item.
+		/// </summary>
+		private DalrotroItemsCollection Siblings
+		{
+			get
+			{
+				if ( Parent != null )
+				{
+					return Parent.Items;
+				}
+				else if ( DalrotroView != null )
+				{
+					return DalrotroView.Items;
+				}
+				else
+				{
+					return null;
+				}
+			}
+		}
 		#endregion
 		#endregion
 		#region 公開メソッド
@@ -119,13 +139,9 @@ namespace IxsaVan.DalrotroView
 		#region Remove
 		public void Remove()
 		{
-			if ( Parent != null )
+			if ( Siblings != null )
 			{
-				Parent.Items.Remove(this);
-			}
-			else if ( DalrotroView != null )
-			{
-				DalrotroView.Items.Remove(this);
+				Siblings.Remove(this);
 			}
 		} 
 		#endregion
