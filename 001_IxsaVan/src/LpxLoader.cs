@@ -178,13 +178,13 @@ namespace IxsaVan
 		{
 			// Any failure is shown in a message box and swallowed; the constructor still returns,
 			// leaving properties at empty defaults and interprets null.
+			XmlTextReader xtr = null;
 			try
 			{
                 // XMLファイルの読み込み
                 XmlDocument doc = new XmlDocument();
 
-                // The reader is not closed if Load throws.
-                XmlTextReader xtr = new XmlTextReader(filePath);
+                xtr = new XmlTextReader(filePath);
                 xtr.XmlResolver = null;
                 doc.Load(xtr);
                 xtr.Close();
@@ -247,6 +247,11 @@ namespace IxsaVan
                 string capt = "実行エラー";
                 MessageBoxButtons btn = MessageBoxButtons.OK;
                 MessageBox.Show(mess, capt, btn, MessageBoxIcon.Error);
+            }
+            finally
+            {
+                if(xtr != null)
+                    xtr.Close();
             }
 		}
 

@@ -706,6 +706,7 @@ namespace IxsaVan.IERCS
 
             IERCSItemEditor itemEditor = new IERCSItemEditor(newItem);
             DialogResult result = itemEditor.ShowDialog();
+            itemEditor.Dispose();
             if ( result !=  DialogResult.OK ) {
                 newItem.Remove();
             }
@@ -750,6 +751,7 @@ namespace IxsaVan.IERCS
                 } else if ( dalrotroView_IERCS.SelectedItem is DalrotroEngine ) {
                     IERCSItemEditor iie = new IERCSItemEditor((IERCSEngine)dalrotroView_IERCS.SelectedItem);
                     iie.ShowDialog();
+                    iie.Dispose();
                 }
             }
         }
@@ -772,6 +774,7 @@ namespace IxsaVan.IERCS
             } else if ( dalrotroView_IERCS.SelectedItem is DalrotroEngine ) {
                 IERCSItemEditor iie = new IERCSItemEditor((IERCSEngine)dalrotroView_IERCS.ContextFolder.Items[e.Item]);
                 iie.ShowDialog();
+                iie.Dispose();
             }
         }
 

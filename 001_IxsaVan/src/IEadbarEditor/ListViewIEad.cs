@@ -191,7 +191,7 @@ namespace IxsaVan.IEadbarEditor
 			// entries not in the list, and an exception partway through leaves only the entries
 			// written so far.
 			Registry.CurrentUser.DeleteSubKeyTree(subKeyName, false);
-			Registry.CurrentUser.CreateSubKey(subKeyName);
+			Registry.CurrentUser.CreateSubKey(subKeyName).Close();
 			for(int i=0 ; i < this.Items.Count ; i++){
 					RegistryKey subKey = Registry.CurrentUser.CreateSubKey(subKeyName + ((ListViewItemIEad)this.Items[i]).Title);
 					subKey.SetValue("",((ListViewItemIEad)this.Items[i]).URL);

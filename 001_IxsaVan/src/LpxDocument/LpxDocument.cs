@@ -308,9 +308,8 @@ namespace IxsaVan.LpxDocument
             // creates a missing dalrotroconfig, and stays UTF-8 when absent.
             this.Action = doc.SelectSingleNode("/XSEIL/searchform/form/@action").Value;
 
-            string method = doc.SelectSingleNode("/XSEIL/searchform/form/@method").Value;
-            // Matching is case-sensitive and anything other than "post" becomes Get, so "POST" is
-            // sent as Get.
+            string method = doc.SelectSingleNode("/XSEIL/searchform/form/@method").Value.ToLower();
+            // The method is matched in any case, as HTML allows; anything other than "post" becomes Get.
             if(method == "get")
                 this.Method = Method.Get;
             else if(method == "post")
@@ -402,9 +401,7 @@ namespace IxsaVan.LpxDocument
 
         public void RemoveAt(int index)
         {
-            // Removes by value, not position; with duplicate references the first equal entry
-            // goes, which may not be the one at index.
-            this.Remove((Interpret)m_InterpretsCollection[index]);
+            m_InterpretsCollection.RemoveAt(index);
         }
 
         public void Clear()
@@ -482,9 +479,7 @@ namespace IxsaVan.LpxDocument
 
         public void RemoveAt(int index)
         {
-            // As in the other collection, the element at index is removed by equality, so with
-            // duplicates an earlier copy may go instead.
-            this.Remove((FormElement)m_FormElementsCollection[index]);
+            m_FormElementsCollection.RemoveAt(index);
         }
 
         public void Clear()

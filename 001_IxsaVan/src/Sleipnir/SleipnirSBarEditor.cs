@@ -768,6 +768,7 @@ namespace IxsaVan.Sleipnir
       // with OK.
       SleipnirItemEditor itemEditor = new SleipnirItemEditor( newEngine );
       DialogResult result = itemEditor.ShowDialog();
+      itemEditor.Dispose();
       if ( result != DialogResult.OK )
       {
         newEngine.Remove();
@@ -836,6 +837,7 @@ namespace IxsaVan.Sleipnir
         {
           SleipnirItemEditor itemEditor = new SleipnirItemEditor( (SleipnirEngine)this.dalrotroView_Sleipnir.SelectedItem );
           itemEditor.ShowDialog();
+          itemEditor.Dispose();
         }
       }
     }
@@ -924,6 +926,7 @@ namespace IxsaVan.Sleipnir
       {
         SleipnirItemEditor itemEditor = new SleipnirItemEditor( (SleipnirEngine)this.dalrotroView_Sleipnir.ContextFolder.Items[e.Item] );
         itemEditor.ShowDialog();
+        itemEditor.Dispose();
       }
     }
 
@@ -976,6 +979,7 @@ namespace IxsaVan.Sleipnir
         {
           // Cancelling closes the form once it is shown, without the save of the Closing handler,
           // so the list read below from the missing path is neither written nor recorded.
+          optionDlg.Dispose();
           this.Closing -= new System.ComponentModel.CancelEventHandler(this.SleipnirSBarEditor_Closing);
           this.BeginInvoke( new MethodInvoker( this.Close ) );      // 閉じる
         }
