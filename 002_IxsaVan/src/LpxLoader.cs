@@ -165,15 +165,16 @@ namespace IxsaVan
 		/// throws, and the general catch shows that message, leaving the rest at their defaults.
 		/// </summary>
 		public LpxLoader(string filePath) {
+			XmlTextReader reader = null;
 			try {
 				XmlDocument doc = new XmlDocument();
-				XmlTextReader reader = new XmlTextReader(filePath);
+				reader = new XmlTextReader(filePath);
 				// No resolver, so DTDs or entities referenced by the file are not fetched while
 				// loading.
 				reader.XmlResolver = null;
 				doc.Load(reader);
 				// The reader is closed here so the file handle is released before the XPath
-				// lookups. The second Close further down is then a repeated call.
+				// lookups. The Close calls further down and in finally are then repeated calls.
 				reader.Close();
 				// The title sits on the root XSEIL element; the form and option values come from
 				// its searchform and searchoption children.
@@ -222,7 +223,9 @@ namespace IxsaVan
 				string title = "実行エラー";
 				MessageBoxButtons buttons = MessageBoxButtons.OK;
 				MessageBox.Show(message, title, buttons, MessageBoxIcon.Stop);
-            }
+            } finally {
+				if (reader != null) reader.Close();
+			}
 		}
 
 		public string title

@@ -61,8 +61,8 @@ namespace IxsaVan.SearchHelper
                     // GB2312 term therefore becomes percent-escaped GB2312 bytes, not UTF-8.
                     byte[] searchwordBuffer = Encoding.GetEncoding(lpx.charset).GetBytes(searchword);
                     string urlSearch = HttpUtility.UrlEncode(searchwordBuffer);
-                    // Any method other than the exact lowercase "post" is sent as GET.
-                    if (lpx.method != "post")
+                    // Any method other than "post", in any case, is sent as GET.
+                    if (lpx.method.ToLower() != "post")
                     {
                         string url;
                         url = lpx.resulturl.Replace("%s", urlSearch);
@@ -82,8 +82,9 @@ namespace IxsaVan.SearchHelper
                     }
                 }
             }
-            catch (Exception)
+            catch (Exception e)
             {
+                MessageBox.Show(e.Message, "実行エラー", MessageBoxButtons.OK, MessageBoxIcon.Stop);
             } 
         }
     }
