@@ -303,12 +303,14 @@ namespace IxsaVan.LpxDocument
 
         internal searchForm(System.Xml.XmlDocument doc)
         {
-            // Each lookup assumes the attribute exists; a missing action, method or encoding
-            // throws NullReferenceException. The charset is optional, as the document class
-            // creates a missing dalrotroconfig, and stays UTF-8 when absent.
-            this.Action = doc.SelectSingleNode("/XSEIL/searchform/form/@action").Value;
+            // A missing action, method, encoding or charset leaves the field's default; the
+            // charset is optional, as the document class creates a missing dalrotroconfig.
+            XmlNode actionAttr = doc.SelectSingleNode("/XSEIL/searchform/form/@action");
+            if(actionAttr != null)
+                this.Action = actionAttr.Value;
 
-            string method = doc.SelectSingleNode("/XSEIL/searchform/form/@method").Value.ToLower();
+            XmlNode methodAttr = doc.SelectSingleNode("/XSEIL/searchform/form/@method");
+            string method = methodAttr != null ? methodAttr.Value.ToLower() : "get";
             // The method is matched in any case, as HTML allows; anything other than "post" becomes Get.
             if(method == "get")
                 this.Method = Method.Get;
@@ -317,7 +319,9 @@ namespace IxsaVan.LpxDocument
             else
                 this.Method = Method.Get;
 
-            this.Enctype = doc.SelectSingleNode("/XSEIL/searchform/form/@encoding").Value;
+            XmlNode encodingAttr = doc.SelectSingleNode("/XSEIL/searchform/form/@encoding");
+            if(encodingAttr != null)
+                this.Enctype = encodingAttr.Value;
             // An unknown charset name makes GetEncoding throw ArgumentException.
             XmlNode charsetAttr = doc.SelectSingleNode("/XSEIL/searchoption/dalrotroconfig/@charset");
             if(charsetAttr != null)
