@@ -27,7 +27,7 @@ namespace IxsaVan.IEadbarEditor
 		private System.Windows.Forms.MenuItem reloadItem;
 		private System.Windows.Forms.MenuItem SeparatorItem1;
 		private System.Windows.Forms.ContextMenu EListIEadContextMenu;
-		private System.Windows.Forms.MenuItem addBｙFileContextItem;
+		private System.Windows.Forms.MenuItem addByFileContextItem;
 		private System.Windows.Forms.MenuItem SeparatorItem3;
 		private System.Windows.Forms.MenuItem addContextItem;
 		private System.Windows.Forms.MenuItem editContextItem;
@@ -83,7 +83,7 @@ namespace IxsaVan.IEadbarEditor
 			this.CHeaderEngine = new System.Windows.Forms.ColumnHeader();
 			this.CHeaderURL = new System.Windows.Forms.ColumnHeader();
 			this.EListIEadContextMenu = new System.Windows.Forms.ContextMenu();
-			this.addBｙFileContextItem = new System.Windows.Forms.MenuItem();
+			this.addByFileContextItem = new System.Windows.Forms.MenuItem();
 			this.SeparatorItem3 = new System.Windows.Forms.MenuItem();
 			this.addContextItem = new System.Windows.Forms.MenuItem();
 			this.editContextItem = new System.Windows.Forms.MenuItem();
@@ -142,17 +142,17 @@ namespace IxsaVan.IEadbarEditor
 			// EListIEadContextMenu
 			// 
 			this.EListIEadContextMenu.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
-																								  this.addBｙFileContextItem,
+																								  this.addByFileContextItem,
 																								  this.SeparatorItem3,
 																								  this.addContextItem,
 																								  this.editContextItem,
 																								  this.deleteContextItem});
 			// 
-			// addBｙFileContextItem
+			// addByFileContextItem
 			// 
-			this.addBｙFileContextItem.Index = 0;
-			this.addBｙFileContextItem.Text = "ファイルから追加";
-			this.addBｙFileContextItem.Click += new System.EventHandler(this.addItemByFileClick);
+			this.addByFileContextItem.Index = 0;
+			this.addByFileContextItem.Text = "ファイルから追加";
+			this.addByFileContextItem.Click += new System.EventHandler(this.addItemByFileClick);
 			// 
 			// SeparatorItem3
 			// 

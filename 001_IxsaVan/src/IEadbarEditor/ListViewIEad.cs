@@ -26,12 +26,12 @@ namespace IxsaVan.IEadbarEditor
 					itemsTitles.Add(((ListViewItemIEad)this.Items[i]).Title);
 				}
 
-				string[] itemsTitles2 = new string[itemsTitles.Count];
+				string[] titles = new string[itemsTitles.Count];
 				for (int i=0;i<itemsTitles.Count ;i++) {
-					itemsTitles2[i] = (string)itemsTitles[i];
+					titles[i] = (string)itemsTitles[i];
 				}
 
-				return itemsTitles2;
+				return titles;
 			}
 		}
 
@@ -79,11 +79,11 @@ namespace IxsaVan.IEadbarEditor
 			for (int i=0;i < subKeys.GetUpperBound(0)+1 ; i++) {
 				// A subkey without a default value gives an empty URL, which the validator refuses.
 				RegistryKey engineKey = regKey.OpenSubKey(subKeys[i]);
-				string name = (string)engineKey.GetValue("", "");
+				string url = (string)engineKey.GetValue("", "");
 				engineKey.Close();
 				ListViewItemIEad newItem = new ListViewItemIEad();
 				newItem.Title = subKeys[i];
-				newItem.URL = name;
+				newItem.URL = url;
 
 				IEadItemValid itemValid = newItem.IEadItemValidator(itemsTitles,"");
 				if (itemValid == IEadItemValid.valid) {
@@ -100,10 +100,10 @@ namespace IxsaVan.IEadbarEditor
 
 			FileInfo fi = new FileInfo(lpxFilePath);
 			string requestCenterPath = "file:///"+fi.Directory.FullName.Replace(@"\" , "/")+"/files/requestRelayCenter.htm";
-			string lpxFilePath2 = "file:///" + lpxFilePath.Replace(@"\","/");
+			string lpxFileURL = "file:///" + lpxFilePath.Replace(@"\","/");
 
 			newItem.Title = lpx.title;
-			newItem.URL = requestCenterPath + "?filepath=" + lpxFilePath2 + "&target=_self&Stext=%s";
+			newItem.URL = requestCenterPath + "?filepath=" + lpxFileURL + "&target=_self&Stext=%s";
 			newItem.IEadItemValidator(itemsTitles,"");
 			this.addEngine(newItem);
 
@@ -114,11 +114,11 @@ namespace IxsaVan.IEadbarEditor
 				MessageBoxButtons Button = MessageBoxButtons.YesNo;
 				DialogResult myResult = MessageBox.Show(this,Message,Title,Button,MessageBoxIcon.Question,MessageBoxDefaultButton.Button1);
 				if (myResult == DialogResult.Yes) {
-					ListViewItemIEad newItem2 = new ListViewItemIEad();
-					newItem2.Title = lpx.keyword;
-					newItem2.URL = requestCenterPath + "?filepath=" + lpxFilePath2 + "&&target=_self&&Stext=%s";
-					newItem2.IEadItemValidator(itemsTitles,"");
-					this.addEngine(newItem2);
+					ListViewItemIEad keywordItem = new ListViewItemIEad();
+					keywordItem.Title = lpx.keyword;
+					keywordItem.URL = requestCenterPath + "?filepath=" + lpxFileURL + "&&target=_self&&Stext=%s";
+					keywordItem.IEadItemValidator(itemsTitles,"");
+					this.addEngine(keywordItem);
 				}
 			}
 		}
