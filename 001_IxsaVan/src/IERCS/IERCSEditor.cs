@@ -504,9 +504,8 @@ namespace IxsaVan.IERCS
             XmlNode engineNodes = enginelist.SelectSingleNode("/enginelist/engines");
             // This covers a valid enginelist root that has no engines child.
             if (engineNodes == null) { // みつからなかったら、つくる。
-                XmlNode result = enginelist.CreateElement("engines");
-                root.AppendChild(result);
-                engineNodes = result;
+                engineNodes = enginelist.CreateElement("engines");
+                root.AppendChild(engineNodes);
             }
 
             // rcsconfig エレメントを探す
@@ -583,18 +582,14 @@ namespace IxsaVan.IERCS
 
             // engines がなかったら、作る。
             if ( engineNodes == null ) {
-                XmlElement result1 = enginelist.CreateElement("engines");
-                root.AppendChild(result1);
-
-                engineNodes = result1;
+                engineNodes = enginelist.CreateElement("engines");
+                root.AppendChild(engineNodes);
             }
 
             // rcsconfig がなかったら、作る。
             if ( rcsconfigNode == null ) {
-                XmlElement result2 = enginelist.CreateElement("rcsconfig");
-                root.AppendChild(result2);
-
-                rcsconfigNode = result2;
+                rcsconfigNode = enginelist.CreateElement("rcsconfig");
+                root.AppendChild(rcsconfigNode);
             }
 
             // newWindowItemStatを書き込み

@@ -240,8 +240,6 @@ namespace IxsaVan.IERCS
 				IERCSEngine newItemData = new IERCSEngine();
 				newItemData.Text = text;
 				newItemData.SubText = subtext;
-				// oldText is read but not used afterwards.
-				string oldText = targetItemData.Text;
 				// Validate a scratch copy first so that a rejected entry never touches the
 				// caller's engine or refreshes its view.
 				IERCSItemValid result = newItemData.ItemValidator();
