@@ -92,24 +92,24 @@ namespace IxsaVan.DalrotroView
 		{
 			get
 			{
-				int data = 0;
-				DalrotroItemsCollection pearentItems;
+				int folderIndex = 0;
+				DalrotroItemsCollection parentItems;
 				if ( Parent != null )
-					pearentItems = Parent.Items;
+					parentItems = Parent.Items;
 				else if ( DalrotroView != null )
-					pearentItems = DalrotroView.Items;
+					parentItems = DalrotroView.Items;
 				else
 					return 0;
 
-				for( int i = 0; i < pearentItems.Count; i ++)
+				for( int i = 0; i < parentItems.Count; i ++)
 				{
-					if (pearentItems[i] == this)
+					if (parentItems[i] == this)
 					{
-						return data;
+						return folderIndex;
 					}
-					else if ( pearentItems[i] is DalrotroFolder )
+					else if ( parentItems[i] is DalrotroFolder )
 					{
-						data ++;
+						folderIndex ++;
 					}
 				}
 

@@ -212,7 +212,7 @@ namespace IxsaVan.DalrotroView
     {
       if (ItemEdit != null)
       {
-        ItemEdit((object)this, e);
+        ItemEdit(this, e);
       }
     }
 
@@ -510,7 +510,7 @@ namespace IxsaVan.DalrotroView
 
     private void EngineView_ItemDrag(object sender, System.Windows.Forms.ItemDragEventArgs e)
     {
-      DragItemContainer data = new DragItemContainer(((DalrotroItem)((ListViewItem)e.Item).Tag));
+      DragItemContainer data = new DragItemContainer(((ListViewItem)e.Item).Tag);
        
       DragDropEffects result = EngineView.DoDragDrop(data, DragDropEffects.Move | DragDropEffects.Copy | DragDropEffects.Scroll);
       // DoDragDrop blocks until the drop completes, so the clone is already inserted before the
@@ -559,25 +559,21 @@ namespace IxsaVan.DalrotroView
         // indicator is cleared.
         if (this.m_allowReorder == false || e.Effect == DragDropEffects.None)
         {
-          System.Drawing.Point pointToClient1 = EngineView.PointToClient(new System.Drawing.Point(e.X, e.Y));
-          ListViewItem mouseItem1 = EngineView.GetItemAt(pointToClient1.X, pointToClient1.Y);
           // Repaint only when the hovered row changes, which erases the previous indicator without
           // repainting on every DragOver event.
-          if ((m_previousItem != null && m_previousItem != mouseItem1) || m_previousItem == null)
+          if ((m_previousItem != null && m_previousItem != mouseItem) || m_previousItem == null)
           {
             EngineView.Invalidate();
           }
-          m_previousItem = mouseItem1;
+          m_previousItem = mouseItem;
         }
         else
         {
           if (EngineView.Items.Count > 0)
           {
-            System.Drawing.Point pointToClient1 = EngineView.PointToClient(new System.Drawing.Point(e.X, e.Y));
-            ListViewItem mouseItem1 = EngineView.GetItemAt(pointToClient1.X, pointToClient1.Y);
             // Drawn directly on the control, so the next Invalidate erases it.
             System.Drawing.Graphics canvas = EngineView.CreateGraphics();
-            if (mouseItem1 == null)
+            if (mouseItem == null)
             {
               if (m_previousItem != null)
               {
@@ -587,34 +583,34 @@ namespace IxsaVan.DalrotroView
               // When the pointer is below every row, the indicator is drawn under the last item.
               // The drop then appends, because GetItemAt returns null and targetIndex becomes
               // Items.Count.
-              mouseItem1 = EngineView.Items[EngineView.Items.Count - 1];
+              mouseItem = EngineView.Items[EngineView.Items.Count - 1];
               if (EngineView.View==View.Details || EngineView.View==View.List)
               {
                 // The line spans the control's width. The triangles mark its left and right ends.
-                canvas.DrawLine(new Pen(m_lineColor, 2), new System.Drawing.Point(mouseItem1.Bounds.X, mouseItem1.Bounds.Y + mouseItem1.Bounds.Height),
-                  new System.Drawing.Point(mouseItem1.Bounds.X + this.Bounds.Width, mouseItem1.Bounds.Y + mouseItem1.Bounds.Height));
+                canvas.DrawLine(new Pen(m_lineColor, 2), new System.Drawing.Point(mouseItem.Bounds.X, mouseItem.Bounds.Y + mouseItem.Bounds.Height),
+                  new System.Drawing.Point(mouseItem.Bounds.X + this.Bounds.Width, mouseItem.Bounds.Y + mouseItem.Bounds.Height));
                 Point[] verticalsmall = new Point[3];
-                verticalsmall[0] = new Point(mouseItem1.Bounds.X, mouseItem1.Bounds.Y + mouseItem1.Bounds.Height-5);
-                verticalsmall[1] = new System.Drawing.Point(mouseItem1.Bounds.X + 5, mouseItem1.Bounds.Y + mouseItem1.Bounds.Height);
-                verticalsmall[2] = new System.Drawing.Point(mouseItem1.Bounds.X, mouseItem1.Bounds.Y + mouseItem1.Bounds.Height + 5);
+                verticalsmall[0] = new Point(mouseItem.Bounds.X, mouseItem.Bounds.Y + mouseItem.Bounds.Height-5);
+                verticalsmall[1] = new System.Drawing.Point(mouseItem.Bounds.X + 5, mouseItem.Bounds.Y + mouseItem.Bounds.Height);
+                verticalsmall[2] = new System.Drawing.Point(mouseItem.Bounds.X, mouseItem.Bounds.Y + mouseItem.Bounds.Height + 5);
 
                 canvas.FillPolygon(new SolidBrush(m_lineColor), verticalsmall);
                 Point[] verticalbig = new Point[3];
-                verticalbig[0] = new Point(EngineView.Bounds.Width, mouseItem1.Bounds.Y + mouseItem1.Bounds.Height - 5);
-                verticalbig[1] = new System.Drawing.Point(EngineView.Bounds.Width - 5, mouseItem1.Bounds.Y + mouseItem1.Bounds.Height);
-                verticalbig[2] = new System.Drawing.Point(EngineView.Bounds.Width, mouseItem1.Bounds.Y + mouseItem1.Bounds.Height + 5);
+                verticalbig[0] = new Point(EngineView.Bounds.Width, mouseItem.Bounds.Y + mouseItem.Bounds.Height - 5);
+                verticalbig[1] = new System.Drawing.Point(EngineView.Bounds.Width - 5, mouseItem.Bounds.Y + mouseItem.Bounds.Height);
+                verticalbig[2] = new System.Drawing.Point(EngineView.Bounds.Width, mouseItem.Bounds.Y + mouseItem.Bounds.Height + 5);
                 canvas.FillPolygon(new SolidBrush(m_lineColor), verticalbig);
               }
               return;
             }
             else
             {
-              if (mouseItem1.Tag is DalrotroFolder)
+              if (mouseItem.Tag is DalrotroFolder)
               {
                 // On a folder row, a pointer more than 5 px below the row's top means "drop into
                 // this folder", so no insertion line is drawn. The top 5 px mean "insert before
                 // it". EngineView_DragDrop applies the same 5 px rule.
-                if (pointToClient1.Y - mouseItem1.Bounds.Y > 5)
+                if (pointToClient.Y - mouseItem.Bounds.Y > 5)
                 {
                   if (m_previousItem != null)
                   {
@@ -625,38 +621,38 @@ namespace IxsaVan.DalrotroView
                 }
               }
             }
-            if ((m_previousItem != null && m_previousItem != mouseItem1) || m_previousItem == null)
+            if ((m_previousItem != null && m_previousItem != mouseItem) || m_previousItem == null)
             {
               EngineView.Invalidate();
             }
-            m_previousItem = mouseItem1;
+            m_previousItem = mouseItem;
             if (EngineView.View == View.Details || EngineView.View == View.List)
             {
-              canvas.DrawLine(new Pen(m_lineColor, 2), new System.Drawing.Point(mouseItem1.Bounds.X, mouseItem1.Bounds.Y),
-                new System.Drawing.Point(mouseItem1.Bounds.X + this.Bounds.Width, mouseItem1.Bounds.Y));
+              canvas.DrawLine(new Pen(m_lineColor, 2), new System.Drawing.Point(mouseItem.Bounds.X, mouseItem.Bounds.Y),
+                new System.Drawing.Point(mouseItem.Bounds.X + this.Bounds.Width, mouseItem.Bounds.Y));
               Point[] verticalsmall = new Point[3];
-              verticalsmall[0] = new Point(mouseItem1.Bounds.X, mouseItem1.Bounds.Y - 5);
-              verticalsmall[1] = new System.Drawing.Point(mouseItem1.Bounds.X + 5, mouseItem1.Bounds.Y);
-              verticalsmall[2] = new System.Drawing.Point(mouseItem1.Bounds.X, mouseItem1.Bounds.Y + 5);
+              verticalsmall[0] = new Point(mouseItem.Bounds.X, mouseItem.Bounds.Y - 5);
+              verticalsmall[1] = new System.Drawing.Point(mouseItem.Bounds.X + 5, mouseItem.Bounds.Y);
+              verticalsmall[2] = new System.Drawing.Point(mouseItem.Bounds.X, mouseItem.Bounds.Y + 5);
               canvas.FillPolygon(new SolidBrush(m_lineColor), verticalsmall);
               Point[] verticalbig = new Point[3];
-              verticalbig[0] = new Point(EngineView.ClientSize.Width, mouseItem1.Bounds.Y - 5);
-              verticalbig[1] = new System.Drawing.Point(EngineView.ClientSize.Width - 5, mouseItem1.Bounds.Y);
-              verticalbig[2] = new System.Drawing.Point(EngineView.ClientSize.Width, mouseItem1.Bounds.Y + 5);
+              verticalbig[0] = new Point(EngineView.ClientSize.Width, mouseItem.Bounds.Y - 5);
+              verticalbig[1] = new System.Drawing.Point(EngineView.ClientSize.Width - 5, mouseItem.Bounds.Y);
+              verticalbig[2] = new System.Drawing.Point(EngineView.ClientSize.Width, mouseItem.Bounds.Y + 5);
               canvas.FillPolygon(new SolidBrush(m_lineColor), verticalbig);
             }
             // Hovering over the selected row itself gives no effect, so an item cannot be
             // reordered onto its own position.
             foreach(ListViewItem item in EngineView.SelectedItems)
             {
-              if (item.Index == mouseItem1.Index)
+              if (item.Index == mouseItem.Index)
               {
                 e.Effect = DragDropEffects.None;
-                mouseItem1.EnsureVisible();
+                mouseItem.EnsureVisible();
                 return;
               }
             }
-            mouseItem1.EnsureVisible();
+            mouseItem.EnsureVisible();
           }
         }
       }       
@@ -733,7 +729,7 @@ namespace IxsaVan.DalrotroView
       nodeView.SelectedNode = (TreeNode)e.Item;
       nodeView.Focus();
 
-      DragItemContainer data = new DragItemContainer(((DalrotroItem)((TreeNode)e.Item).Tag));
+      DragItemContainer data = new DragItemContainer(((TreeNode)e.Item).Tag);
 
       DragDropEffects result = nodeView.DoDragDrop(data, DragDropEffects.Move | DragDropEffects.Copy | DragDropEffects.Scroll);
 

@@ -61,7 +61,7 @@ namespace IxsaVan.DalrotroView
 		/// </summary>
 		public DragItemContainer(SerializationInfo info,StreamingContext ctxt) 
 		{
-			Tag = (object)info.GetValue("tag",typeof(object));
+			Tag = info.GetValue("tag",typeof(object));
 		}
 		#endregion
 
