@@ -112,7 +112,7 @@ namespace IxsaVan
                 }
 
                 XmlNodeList nodeList = this.doc.SelectNodes("/config/key");
-                bool flag = false;
+                bool found = false;
                 // Every duplicate of the name is updated, not just the first, so the duplicates
                 // stay consistent.
                 for (int i = 0; i < nodeList.Count; i++)
@@ -120,12 +120,12 @@ namespace IxsaVan
                     if (nodeList[i].Attributes.GetNamedItem("name").Value == name)
                     {
                         nodeList[i].Attributes.GetNamedItem("value").Value = value;
-                        flag = true;
+                        found = true;
                     }
                 }
 
                 // nameがみつからなかったらkey要素を記述
-                if (!flag)
+                if (!found)
                 {
                     // A new key is appended after the existing ones, so insertion order is kept in
                     // the file.

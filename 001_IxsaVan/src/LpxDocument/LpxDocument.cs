@@ -465,9 +465,9 @@ namespace IxsaVan.LpxDocument
             return elem;
         }
 
-        public void AddRange(FormElementsCollection interprets)
+        public void AddRange(FormElementsCollection elements)
         {
-            m_FormElementsCollection.AddRange(interprets);
+            m_FormElementsCollection.AddRange(elements);
         }
 
         public FormElement Insert(int index, FormElement elem)
