@@ -554,12 +554,12 @@ namespace IxsaVan.Sleipnir
           uint Icon = IniFileHandler.GetPrivateProfileInt( "SearchEngine", "SearchEngine" + i.ToString() + "_Icon", 0, iniFilePath );
           engine.ComboIcon = (int)Icon;
 
-          uint euc = IniFileHandler.GetPrivateProfileInt( "SearchEngine", "SearchEngine" + i.ToString() + "_Encode", 0, iniFilePath );
+          uint encode = IniFileHandler.GetPrivateProfileInt( "SearchEngine", "SearchEngine" + i.ToString() + "_Encode", 0, iniFilePath );
           // Only 1 to 3 are kept; 0 and anything above 3 become 0.
-          if ( euc > 3 || euc <= 0 )
+          if ( encode > 3 || encode <= 0 )
             engine.Encode = 0;
           else
-            engine.Encode = (int)euc;
+            engine.Encode = (int)encode;
 
           // 検索エンジン不正エントリ
           // とはいえ、GetPrivateProfileStringのデフォルト値で作った
