@@ -53,7 +53,6 @@ namespace IxsaVan.SetupHelper
 		{
 			try
 			{
-				string[] args = Environment.GetCommandLineArgs();
 				Assembly myAssembly = Assembly.GetExecutingAssembly();
 				// The trailing backslash lets the bundled file names below be appended directly.
 				string lszExecDirectory = Path.GetDirectoryName(myAssembly.Location) + "\\";

@@ -18,7 +18,6 @@ namespace IxsaVan.UnInstallHelper
 			// One try covers every step, so the first failure skips the remaining deletions and
 			// only that error is shown.
 			try {
-				string[] args = System.Environment.GetCommandLineArgs();
 
 				//**** レジストリ削除
 				if (Directory.Exists(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + "\\IxsaVan")) {

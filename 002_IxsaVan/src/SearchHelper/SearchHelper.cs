@@ -32,7 +32,6 @@ namespace IxsaVan.SearchHelper
                     lpxFile = lpxFile.Substring(0, lpxFile.IndexOf("|"));
                     Shell32.Shell shell = new Shell32.ShellClass();
                     SHDocVw.ShellWindows shellWindows = (ShellWindows)shell.Windows();
-                    System.Reflection.Assembly thisAssembly = System.Reflection.Assembly.GetExecutingAssembly();
 
                     #region 在當前開啟的IE中選擇一個空白頁作為搜索用的IE
                     // When several windows show about:blank, the last one found is used.
